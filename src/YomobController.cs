@@ -51,6 +51,7 @@ public class YomobController : MonoBehaviour {
 			GameObject.Find("CanvasEnding/manager").GetComponent<GameEnding>().ContinueGame();
 		};
 		TGSDK.PreloadAd();
+		continueButton.onClick.AddListener(Continue);
 	}
 
 	public void Continue()
