@@ -29,7 +29,6 @@ public class SettingPanel : MonoBehaviour {
         Volume = GameObject.Find("Canvas/settingpanel/volume").GetComponent<Image>();
         Effect = GameObject.Find("Canvas/settingpanel/effect").GetComponent<Image>();
 
-        // A missing key reads as 0, so music shows as off until a value has been stored.
         int soundOn = PlayerPrefs.GetInt(Global.SoundOn);
         if (soundOn == 1) {
             IsVolumeOpen = true;
@@ -66,8 +65,7 @@ public class SettingPanel : MonoBehaviour {
         
         UGUIEventListener.Get(Effect.gameObject).OnClick += (go) => {
 			Debug.Log("音效开关");
-			// This toggle changes only the icon and this panel's own flag; Global.IsEffectOpen,
-			// which the players check, is not touched.
+			// Every sound effect checks Global.IsEffectOpen.
 			if (IsEffectOpen) {
                 Effect.sprite = EffectClose;
                 IsEffectOpen = false;
@@ -75,6 +73,7 @@ public class SettingPanel : MonoBehaviour {
                 Effect.sprite = EffectOpen;
                 IsEffectOpen = true;
             }
+            Global.IsEffectOpen = IsEffectOpen;
 		};
     }
 	

@@ -23,12 +23,11 @@ public class SoundManager : MonoBehaviour {
     void Awake () {
         instance = this;
         audioSource = gameObject.AddComponent<AudioSource>();
-        int num = PlayerPrefs.GetInt(Global.SoundOn);
+        SoundOn = PlayerPrefs.GetInt(Global.SoundOn, 1);
     }
    
     void Start () {
-		// Reads the static field, which starts at 1, not the saved preference, so music starts at
-		// launch whatever was stored.
+		// SoundOn holds the saved choice, read in Awake; with nothing saved yet the music plays.
 		if (SoundOn == 1) {
             PlayBGAudio();
         } else {

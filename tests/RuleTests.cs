@@ -124,4 +124,43 @@ public class RuleTests
         Assert.Equal(400f, panda.position.y);
         Assert.Equal(1, UserGuide.step);
     }
+
+    [Fact]
+    public void MusicTurnedOffStaysOffAtTheNextLaunch()
+    {
+        Launch.Played();
+        Launch.Click("Canvas/setting");
+        Launch.Click("Canvas/settingpanel/volume");
+
+        Launch.Start(true);
+        Launch.Click("Canvas/setting");
+
+        Assert.False(GameObject.Find("SoundManager").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("VolumeClose", GameObject.Find("Canvas/settingpanel/volume").GetComponent<UnityEngine.UI.Image>().sprite.name);
+    }
+
+    [Fact]
+    public void TheEffectsSwitchSilencesAStomp()
+    {
+        Launch.Played();
+        Launch.Quiet();
+        Transform panda = Launch.Player.transform;
+        System.Func<bool> stompSounds = () =>
+        {
+            int score = Global.score;
+            Launch.Place("BeetleCommon", Global.XPosArr[2], panda.position.y - 400);
+            Launch.Swipe(Manager, 0, -100);
+            for (int i = 0; i < 100 && Global.score == score; i++) Engine.Frame();
+            Launch.Lift(Manager);
+            Assert.Equal(score + 2, Global.score);
+            return System.Array.Exists(Launch.Player.GetComponents<AudioSource>(), source => source.isPlaying);
+        };
+        Launch.Click("Canvas/setting");
+
+        Launch.Click("Canvas/settingpanel/effect");
+        Assert.False(stompSounds());
+
+        Launch.Click("Canvas/settingpanel/effect");
+        Assert.True(stompSounds());
+    }
 }

@@ -102,10 +102,12 @@ namespace UnityEngine
     {
         public static string FilePath = "playerprefs.txt";
 
-        public static int GetInt(string key)
+        public static int GetInt(string key) { return GetInt(key, 0); }
+
+        public static int GetInt(string key, int defaultValue)
         {
             int value;
-            return Read().TryGetValue(key, out value) ? value : 0;
+            return Read().TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
