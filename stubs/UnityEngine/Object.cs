@@ -48,8 +48,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public bool activeSelf { get { return self; } }
-
         public bool activeInHierarchy
         {
             get { return self && !destroyed && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
