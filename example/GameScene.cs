@@ -56,10 +56,7 @@ public static class GameScene
         GameObject canvasPlayer = Make("CanvasPlayer", null);
         Player player = Box(Picture("player", canvasPlayer, Global.XPosArr[2], 400), 100, 150, false)
             .gameObject.AddComponent<Player>();
-        player.LeftUpFrames = Art(1);
-        player.RightUpFrames = Art(1);
-        player.LeftDownFrames = Art(1);
-        player.RightDownFrames = Art(1);
+        player.LeftUpFrames = player.RightUpFrames = player.LeftDownFrames = player.RightDownFrames = Art(1);
         Make("score", canvasPlayer).AddComponent<Text>();
 
         GameObject canvasEnding = Make("CanvasEnding", null);
@@ -82,10 +79,7 @@ public static class GameScene
         userGuide.operatorTips = Art(1);
         PlayerGuide playerGuide = Box(Picture("PlayerGuide", guide, Global.XPosArr[2], 400), 100, 150, false)
             .gameObject.AddComponent<PlayerGuide>();
-        playerGuide.LeftUpFrames = Art(1);
-        playerGuide.RightUpFrames = Art(1);
-        playerGuide.LeftDownFrames = Art(1);
-        playerGuide.RightDownFrames = Art(1);
+        playerGuide.LeftUpFrames = playerGuide.RightUpFrames = playerGuide.LeftDownFrames = playerGuide.RightDownFrames = Art(1);
         BeetleCommonForUserGuide beetle = Worm("beetle", guide, Global.XPosArr[2], -1200).AddComponent<BeetleCommonForUserGuide>();
         beetle.LeftRedWormFrames = beetle.LeftYellowWormFrames = beetle.LeftPurpleWormFrames = Art(1);
         GrasshopperForUserGuide grasshopper = Worm("grasshopper", guide, Global.XPosArr[1], -800).AddComponent<GrasshopperForUserGuide>();

@@ -1,5 +1,5 @@
-// Starts the game: builds the scene, then runs one frame and the command for each command read from standard
-// input, one command a line:
+// Starts the game: builds the scene, then for each command read from standard input, one a line,
+// runs one frame and then the command:
 //   down PATH X Y   finger down on the object at PATH at screen point X Y
 //   move X Y        the finger moves there
 //   up PATH         the finger lifts
