@@ -18,7 +18,7 @@ public class CanvasContainer : MonoBehaviour
 		foreach (Transform child in this.transform) {
 			if (child.name.Contains ("BeetleCommon")||child.name.Contains("TreeSnake")
 			   || child.name.Contains("Spider")||child.name.Contains("BeetleHorn")
-			   ||child.name.Contains("Grasshopper")) {
+			   ||child.name.Contains("Grasshopper")||child.name.Contains("Bee")) {
 				Destroy (child.gameObject);
 			}
 			if (child.name.Equals ("spiderline1")) {

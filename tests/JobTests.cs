@@ -143,12 +143,14 @@ public class JobTests
     public void ContinueAfterARewardedAdKeepsTheScore()
     {
         Launch.Die();
+        Launch.Place("Bee", Global.XPosArr[4], 0);
 
         Launch.Click("CanvasEnding/continue");
 
         Assert.Contains("Rewarded ad plays", Launch.Output.ToString());
         Assert.Null(GameObject.Find("CanvasEnding"));
         Assert.Null(GameObject.Find("Canvas/BeetleHorn(Clone)"));
+        Assert.Null(GameObject.Find("Canvas/Bee(Clone)"));
         Assert.True(Global.IsGamePlay);
         Assert.Equal(7, Global.score);
         Assert.Equal(Global.XPosArr[2], Launch.Player.transform.position.x);
