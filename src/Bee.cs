@@ -46,7 +46,7 @@ public class Bee : MonoBehaviour {
 
 		// 当碰到 player时处理游戏逻辑
 
-		if (collision.name.Equals("player")) {
+		if (collision.name.Equals("player") && !IsDead) {
 			// Only a downward move eats the bee; up, sideways or standing still ends the game.
 			if (Global.PlayerStatus == Global.DirectionType.ToDown) {
 				// 此时判断为吃虫子

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Common beetle: dies and falls in an arc when the player lands on it moving down; any other touch
-/// by "player" ends the run.
+/// by "player" on a live beetle ends the run.
 /// </summary>
 public class BeetleCommon : MonoBehaviour
 {
@@ -153,9 +153,9 @@ public class BeetleCommon : MonoBehaviour
                     // Both moves are in local space, so on a mirrored beetle the sideways part of
                     // need_direction is flipped by the -1 x scale.
                     transform.Translate(need_direction * speed * Time.fixedDeltaTime, Space.Self);
-                    // verticalSpeed starts positive, so moving along down lifts first and sinks
+                    // verticalSpeed starts positive, so moving along up lifts first and sinks
                     // once gravity turns it negative.
-                    transform.Translate(Vector3.down * verticalSpeed * Time.fixedDeltaTime, Space.Self);
+                    transform.Translate(Vector3.up * verticalSpeed * Time.fixedDeltaTime, Space.Self);
                 }
 
             }
@@ -176,7 +176,7 @@ public class BeetleCommon : MonoBehaviour
     /// <param name="collision"></param>
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.name.Equals("player"))
+        if (collision.name.Equals("player") && !IsDead)
         {
             // Only a player moving down counts as a stomp; any other status kills the player.
             if (Global.PlayerStatus == Global.DirectionType.ToDown)

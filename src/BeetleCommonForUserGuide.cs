@@ -145,7 +145,7 @@ public class BeetleCommonForUserGuide : MonoBehaviour
                 // 设定垂直速度
                 this.verticalSpeed -= g * Time.fixedDeltaTime;
                 transform.Translate(need_direction * speed * Time.fixedDeltaTime, Space.Self);
-                transform.Translate(Vector3.down * verticalSpeed * Time.fixedDeltaTime, Space.Self);
+                transform.Translate(Vector3.up * verticalSpeed * Time.fixedDeltaTime, Space.Self);
             }
 
         }
@@ -170,7 +170,7 @@ public class BeetleCommonForUserGuide : MonoBehaviour
     {
         // Only the tutorial player object counts; a hit while not moving down does nothing here,
         // and no score is added.
-        if (collision.name.Equals("PlayerGuide"))
+        if (collision.name.Equals("PlayerGuide") && !IsDead)
         {
             if (Global.PlayerStatus == Global.DirectionType.ToDown)
             {

@@ -202,7 +202,7 @@ public class Grasshopper : MonoBehaviour
                     // 设定垂直速度
                     this.verticalSpeed -= g * Time.fixedDeltaTime;
                     transform.Translate(need_direction * speed * Time.fixedDeltaTime, Space.Self);
-                    transform.Translate(Vector3.down * verticalSpeed * Time.fixedDeltaTime, Space.Self);
+                    transform.Translate(Vector3.up * verticalSpeed * Time.fixedDeltaTime, Space.Self);
                 }
                 // A dead grasshopper skips all jump and idle handling.
                 return;
@@ -281,7 +281,7 @@ public class Grasshopper : MonoBehaviour
     /// <param name="collision"></param>
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.name.Equals("player"))
+        if (collision.name.Equals("player") && !IsDead)
         {
             //只有在不跳跃的情况下才能实现帽子
             if (IsJumping || Global.PlayerStatus != Global.DirectionType.ToDown)

@@ -221,10 +221,9 @@ public class GrasshopperForUserGuide : MonoBehaviour
                 // 垂直方向设置自由落体运动
                 verticalSpeed -= g * Time.fixedDeltaTime;
                 transform.Translate(need_direction * speed * Time.fixedDeltaTime, Space.World);
-                // verticalSpeed is subtracted by gravity and then applied along down, so a
-                // positive value moves the body down and the sign gives a downward path rather
-                // than an arc; keep both lines consistent if this is changed.
-                transform.Translate(Vector3.down * verticalSpeed * Time.fixedDeltaTime, Space.World);
+                // verticalSpeed is subtracted by gravity and then applied along up, so the body
+                // lifts first and sinks once gravity turns it negative.
+                transform.Translate(Vector3.up * verticalSpeed * Time.fixedDeltaTime, Space.World);
 
             }
         }
@@ -308,7 +307,7 @@ public class GrasshopperForUserGuide : MonoBehaviour
     {
         // The player scores only when moving downward onto the grasshopper; any other contact is
         // ignored here.
-        if (collision.name.Equals("PlayerGuide") && Global.PlayerStatus == Global.DirectionType.ToDown)
+        if (collision.name.Equals("PlayerGuide") && !IsDead && Global.PlayerStatus == Global.DirectionType.ToDown)
         {
             Debug.Log("蚂蚱死掉");
 

@@ -102,7 +102,7 @@ public class PlayerGuide : MonoBehaviour {
 	}
 
 	public void playRightLeftAudio () {
-		if (!Global.IsEffectOpen) {
+		if (!Global.IsEffectOpen || RightLeftMoveAudioSource.isPlaying) {
 			return;
 		}
 		RightLeftMoveAudioSource.clip = RightLeftMoveAudioClip;

@@ -192,6 +192,7 @@ public class TreeSnake : MonoBehaviour
                 worm.sprite = DieFrames[dieCntTmp];
                 if (dieCntTmp == DieFrames.Length - 1)
                 {
+                    Global.SnakeState[snakeIndex] = true;
                     Destroy(gameObject);
                 }
             }

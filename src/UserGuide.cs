@@ -102,7 +102,8 @@ public class UserGuide : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
                     Debug.Log("鼠向下 ，位置： " + Input.mousePosition.y + " ,状态 ：" + Global.PlayerStatus);
                 }
                 
-            } else if ((Input.mousePosition.y - YLastPos) < 0.0001f && (Input.mousePosition.y - YLastPos) > -0.0001f) {
+            } else if ((Input.mousePosition.y - YLastPos) < 0.0001f && (Input.mousePosition.y - YLastPos) > -0.0001f
+                && (Input.mousePosition.x - XLastPos) < 0.0001f && (Input.mousePosition.x - XLastPos) > -0.0001f) {
                 YLastPos = Input.mousePosition.y;
                 XLastPos = Input.mousePosition.x;
                 if (DBG) {

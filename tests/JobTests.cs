@@ -29,7 +29,7 @@ public class JobTests
         Engine.Run(1f);
         Assert.Equal(2, UserGuide.step);
 
-        Launch.Swipe(Guide, 160, -10);
+        Launch.Swipe(Guide, 160, 0);
         Engine.Run(2.5f);
         Assert.Null(GameObject.Find("CanvasUserGuide"));
         Assert.True(Global.IsGamePlay);
@@ -109,6 +109,7 @@ public class JobTests
         Assert.Equal(points.ToString(), Launch.Text("CanvasPlayer/score"));
         Assert.Equal(points != 1, toasts.Count == 1);
         Assert.True(Global.IsGamePlay);
+        Assert.DoesNotContain(false, Global.SnakeState);
     }
 
     [Fact]
