@@ -20,7 +20,7 @@ public class CreatCoins : MonoBehaviour
 			GameObject coin = (GameObject) Resources.Load ("Prefabs/coins"); 
 			coins = Instantiate (coin);
 			// Integer Range excludes Length, so every column can be picked.
-			X = xpositon[(int)UnityEngine.Random.Range(0,xpositon.Length)];
+			X = xpositon[UnityEngine.Random.Range(0,xpositon.Length)];
 			Debug.Log("X位置："+X);
 			coins.transform.position = new Vector3 (X, UnityEngine.Random.Range (850f, -850f), 0);
 		}

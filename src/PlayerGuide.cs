@@ -134,8 +134,8 @@ public class PlayerGuide : MonoBehaviour {
 		if (score == 2) {
 			GameObject ScoreAdd2 = (GameObject)Resources.Load("Prefabs/ScoreAdd2");
 			if (ScoreAdd2 != null) {
-				GameObject ScoreAdd2_instantiae = Instantiate(ScoreAdd2) as GameObject;
-				GameObject Canvas = (GameObject)GameObject.Find("Canvas");
+				GameObject ScoreAdd2_instantiae = Instantiate(ScoreAdd2);
+				GameObject Canvas = GameObject.Find("Canvas");
 				// Parenting to the Canvas makes the toast render in the UI; a missing Canvas
 				// throws here.
 				ScoreAdd2_instantiae.transform.parent = Canvas.transform;
@@ -145,8 +145,8 @@ public class PlayerGuide : MonoBehaviour {
 		} else if (score == 3) {
 			GameObject ScoreAdd3 = (GameObject)Resources.Load("Prefabs/ScoreAdd3");
 			if (ScoreAdd3 != null) {
-				GameObject ScoreAdd3_instantiae = Instantiate(ScoreAdd3) as GameObject;
-				GameObject Canvas = (GameObject)GameObject.Find("Canvas");
+				GameObject ScoreAdd3_instantiae = Instantiate(ScoreAdd3);
+				GameObject Canvas = GameObject.Find("Canvas");
 				ScoreAdd3_instantiae.transform.parent = Canvas.transform;
 				ScoreAdd3_instantiae.transform.position = new Vector3(player.transform.position.x, player.transform.position.y + 40, 0);
 				Destroy(ScoreAdd3_instantiae, 0.7f);
@@ -154,8 +154,8 @@ public class PlayerGuide : MonoBehaviour {
 		} else if (score == 5) {
 			GameObject ScoreAdd5 = (GameObject)Resources.Load("Prefabs/ScoreAdd5");
 			if (ScoreAdd5 != null) {
-				GameObject ScoreAdd5_instantiae = Instantiate(ScoreAdd5) as GameObject;
-				GameObject Canvas = (GameObject)GameObject.Find("Canvas");
+				GameObject ScoreAdd5_instantiae = Instantiate(ScoreAdd5);
+				GameObject Canvas = GameObject.Find("Canvas");
 				ScoreAdd5_instantiae.transform.parent = Canvas.transform;
 				ScoreAdd5_instantiae.transform.position = new Vector3(player.transform.position.x, player.transform.position.y + 40, 0);
 				Destroy(ScoreAdd5_instantiae, 0.7f);
